@@ -1,0 +1,22 @@
+namespace Zalbevan.AuditionPlugin
+{
+    /// <summary>
+    /// Identifies the audio-editing application to the control-surface host by display name,
+    /// process names and bundle names.
+    /// </summary>
+    public class AuditionApplication : AdobeClientApplication
+    {
+        private readonly String[] processNames;
+
+        private readonly String[] bundleNames;
+
+        /// <summary>
+        /// The display name is looked up by resource ID, so it follows the localized string table.
+        /// </summary>
+        public override String GetDisplayName() => global::ResourceStrings.GetString(36200);
+
+        protected override String[] GetProcessNames() => this.processNames;
+
+        protected override String[] GetBundleNames() => this.bundleNames;
+    }
+}
