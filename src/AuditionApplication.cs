@@ -1,5 +1,7 @@
 namespace Zalbevan.AuditionPlugin
 {
+    using System;
+
     /// <summary>
     /// Identifies the audio-editing application to the control-surface host by display name,
     /// process names and bundle names.
