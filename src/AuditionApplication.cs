@@ -8,9 +8,9 @@ namespace Zalbevan.AuditionPlugin
     /// </summary>
     public class AuditionApplication : AdobeClientApplication
     {
-        private readonly String[] processNames;
+        private readonly String[] processNames = { "Adobe Audition" };
 
-        private readonly String[] bundleNames;
+        private readonly String[] bundleNames = { "com.adobe.Audition" };
 
         /// <summary>
         /// The display name is looked up by resource ID, so it follows the localized string table.
