@@ -23,5 +23,22 @@ namespace Zalbevan.AuditionPlugin.Tests
                 Assert.Null(host.Plugin.StatusMessage);
             }
         }
+
+        [Fact]
+        public void InstallAndUninstallTheBridge()
+        {
+            using (var host = new PluginHost())
+            {
+                Assert.False(host.Plugin.UninstallAdmin());
+
+                Assert.True(host.Plugin.InstallAdmin());
+                host.Connection.Disconnect();
+                Assert.Equal(PluginStatus.Normal, host.Plugin.Status);
+
+                Assert.True(host.Plugin.UninstallAdmin());
+                host.Connection.Disconnect();
+                Assert.Contains("Bridge plugin is missing", host.Plugin.StatusMessage);
+            }
+        }
     }
 }
