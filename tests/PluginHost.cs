@@ -32,9 +32,14 @@ namespace Zalbevan.AuditionPlugin.Tests
         public void Install()
         {
             this.Plugin.InstallAdmin();
+            this.Connect();
+            this.Connection.Messages.Clear();
+        }
+
+        public void Connect()
+        {
             this.Connection.Connect();
             Helpers.WaitForStartedTasks();
-            this.Connection.Messages.Clear();
         }
 
         public void Receive(String message)

@@ -17,8 +17,7 @@ namespace Zalbevan.AuditionPlugin.Tests
                 Assert.Contains("Bridge plugin is missing", host.Plugin.StatusMessage);
 
                 Assert.True(host.Plugin.InstallAdmin());
-                host.Connection.Connect();
-                Helpers.WaitForStartedTasks();
+                host.Connect();
                 Assert.Equal(PluginStatus.Normal, host.Plugin.Status);
                 Assert.Null(host.Plugin.StatusMessage);
             }
