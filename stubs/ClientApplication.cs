@@ -43,7 +43,7 @@ namespace Zalbevan
 
         private void SetRunning(String name, Boolean running, EventHandler<ClientApplicationChangedEventArgs> handler)
         {
-            if (this.GetProcessNames()?.Contains(name) == true || this.GetBundleNames()?.Contains(name) == true)
+            if (this.GetProcessNames().Contains(name) || this.GetBundleNames().Contains(name))
             {
                 this.running = running;
                 handler?.Invoke(this, new ClientApplicationChangedEventArgs());
