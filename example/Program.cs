@@ -50,7 +50,7 @@ while ((line = Console.ReadLine()) != null)
                 break;
             case "reply":
                 var reply = rest.Split(' ', 2);
-                plugin.ControlSurfaceConnection.SetReply(reply[0], reply.Length > 1 ? reply[1] : "");
+                plugin.ControlSurfaceConnection.SetReply(reply[0], reply.Length > 1 ? reply[1].Replace("\\n", "\n") : "");
                 break;
             case "event":
                 plugin.ControlSurfaceConnection.Receive(rest);

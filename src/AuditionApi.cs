@@ -4,7 +4,7 @@ namespace Zalbevan.AuditionPlugin
 
     /// <summary>
     /// The text protocol with the editor's bridge. A GetChannels reply holds one row a channel,
-    /// rows apart by spaces or newlines: index,id,name,flags,fader level,pan,aux send,tick count,
+    /// rows apart by newlines: index,id,name,flags,fader level,pan,aux send,tick count,
     /// then that many tick values; the six flags are apart by FlagListDelimiter.
     /// </summary>
     public static class AuditionApi

@@ -96,9 +96,8 @@ namespace Zalbevan.AuditionPlugin
             // Clearing first means a channel missing from this response reads as absent rather
             // than keeping stale data from an earlier Update.
             Reset();
-            // Rows are separated by spaces as well as newlines, so a channel name that contains a
-            // space splits its row and fails the field-count check.
-            var tracksResponse = _controlSurfaceConnection.SendAndReceive(AuditionApi.GetChannelsCommand).Split(new[] { ' ', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            // Rows are separated by newlines only, so a channel name may contain spaces.
+            var tracksResponse = _controlSurfaceConnection.SendAndReceive(AuditionApi.GetChannelsCommand).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
             for (var r = 0; r < tracksResponse.Length; r++)
             {
                 var text = tracksResponse[r];
