@@ -150,7 +150,7 @@ namespace Zalbevan.AuditionPlugin
                     break;
 
                 case "custom.imageWidth":
-                    this.RunCommand(RUN_ACTION, (diff < 0) ? "IncreaseWidth" : "DecreaseWidth");
+                    this.RunCommand(RUN_ACTION, (diff < 0) ? "DecreaseWidth" : "IncreaseWidth");
                     break;
 
                 case "custom.punchInOut":
