@@ -66,7 +66,7 @@ namespace Zalbevan.AuditionPlugin
             }
             catch (Exception ex)
             {
-                Tracer.Error($"Unexpected Exception", ex);
+                Tracer.Error("Unexpected Exception", ex);
             }
         }
 
@@ -97,7 +97,7 @@ namespace Zalbevan.AuditionPlugin
                 // These constant names go straight to the base ExecuteCommand. The three static
                 // table actions share one target.
                 case "custom.CallApiTable":
-                    base.ExecuteCommand($"{AuditionPlugin.API_FIXED_TABLE}");
+                    base.ExecuteCommand(AuditionPlugin.API_FIXED_TABLE);
                     break;
 
                 case "custom.CallApi":
@@ -111,7 +111,7 @@ namespace Zalbevan.AuditionPlugin
                 case "static.CallApiTable":
                 case "static.CallApiList":
                 case "static.CallApiGrid":
-                    base.ExecuteCommand($"{AuditionPlugin.API_STATIC_TABLE}");
+                    base.ExecuteCommand(AuditionPlugin.API_STATIC_TABLE);
                     break;
 
                 default:

@@ -39,7 +39,7 @@ namespace Zalbevan.AuditionPlugin
                     {
                         this.MovePlayhead(ticks);
                         this.SelectInDirection(this.CurrentZone, false);
-                        this.MovePlayhead(ticks * -1);
+                        this.MovePlayhead(-ticks);
                         this.SelectInDirection(this.CurrentZone, true);
                         this.MovePlayhead(ticks);
                         this.SaveJogState(jogStarted);
@@ -131,7 +131,7 @@ namespace Zalbevan.AuditionPlugin
             }
         }
 
-        private void SelectInDirection(JogZone direction, Boolean inverse = false) => this.RunCommand($"{AuditionPlugin.DIRECTION}", this.GetDirectionCommand(direction, inverse));
+        private void SelectInDirection(JogZone direction, Boolean inverse = false) => this.RunCommand(AuditionPlugin.DIRECTION, this.GetDirectionCommand(direction, inverse));
 
         /// <summary>
         /// End gives an empty string, so a command is still sent but with no direction.
@@ -141,11 +141,11 @@ namespace Zalbevan.AuditionPlugin
             var direction = "";
             if (zone == JogZone.Middle)
             {
-                direction = !inverse ? $"{AuditionPlugin.SELECTNEXTTOUP}" : $"{AuditionPlugin.SELECTDOWN}";
+                direction = !inverse ? AuditionPlugin.SELECTNEXTTOUP : AuditionPlugin.SELECTDOWN;
             }
             else if (zone == JogZone.Start)
             {
-                direction = !inverse ? $"{AuditionPlugin.SELECTDOWN}" : $"{AuditionPlugin.SELECTNEXTTOUP}";
+                direction = !inverse ? AuditionPlugin.SELECTDOWN : AuditionPlugin.SELECTNEXTTOUP;
             }
 
             return direction;

@@ -10,6 +10,6 @@ namespace Zalbevan.AuditionPlugin
         /// This goes through ApplyAdjustment with a null parameter, so the name is handled by the
         /// base default.
         /// </summary>
-        private void MovePlayhead(Int32 ticks) => this.ApplyAdjustment($"{AuditionPlugin.MOVEPLAYHEAD}", null, ticks);
+        private void MovePlayhead(Int32 ticks) => this.ApplyAdjustment(AuditionPlugin.MOVEPLAYHEAD, null, ticks);
     }
 }

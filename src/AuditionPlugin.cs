@@ -67,7 +67,7 @@ namespace Zalbevan.AuditionPlugin
         /// The fetch and parse happen only while the cached flag is unset, and later calls reuse
         /// the cached array.
         /// </summary>
-        private PluginActionParameter[] GetSpectralAnalysisParameters() => base.GetCachedParameters(API_DYNAMIC_PARAMETERS, ref this.parametersCached, ref this.cachedParameters, new Func<String>(this.FetchParametersData), new Func<String, PluginActionParameter[]>(this.ParseParameters));
+        private PluginActionParameter[] GetSpectralAnalysisParameters() => base.GetCachedParameters(API_DYNAMIC_PARAMETERS, ref this.parametersCached, ref this.cachedParameters, this.FetchParametersData, this.ParseParameters);
 
         private const String GET_PARAMETERS_SCRIPT = "CallEvent('[SpectralAnalyzer] - SpectrogramAndWaveformView - StudioSpectrum - DB MinMax')";
 

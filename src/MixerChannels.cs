@@ -281,7 +281,7 @@ namespace Zalbevan.AuditionPlugin
                 var subgroupNames = new string[] { LocalizableStrings.ActionName_FnChannelsChangeEnable, LocalizableStrings.ActionName_FnChannelsChangeSolo, LocalizableStrings.ActionName_FnChannelsChangeRecord, LocalizableStrings.ActionName_FnChannelsChangeFunction1, LocalizableStrings.ActionName_FnChannelsChangeFunction2, LocalizableStrings.ActionName_FnChannelsChangeFunction3, LocalizableStrings.ActionName_FnChannelsChangeSelect };
                 // This builds 6 functions times 8 entries, 48 in all. Each parameter is
                 // "track;flagIndex", the form ToggleChannelState splits.
-                for (var i = 0; i < functionNames.GetLength(0); i++)
+                for (var i = 0; i < functionNames.Length; i++)
                 {
                     string functionActionName;
                     string functionDisplayName;
