@@ -28,20 +28,17 @@ namespace Zalbevan.AuditionPlugin
                 var parameters = new List<PluginActionParameter>();
 
                 var actionNames = new String[] { "SpectralAnalyzer", "StudioSpectre", "SonoGram", "Spectrum", "StudioSpectrum" };
-                String actionSafeName;
-                String str;
-                Int32 startIndex;
                 for (Int32 i = 0; i < actionNames.Length; i++)
                 {
-                    actionSafeName = actionNames[i];
-                    str = actionSafeName.FirstCharToUpper();
-                    parameters.Add(new PluginActionParameter("R - " + actionSafeName, "R - " + str + " (dB)", "Spectral Analysis"));
+                    var actionSafeName = actionNames[i];
+                    var displayName = actionSafeName.FirstCharToUpper();
+                    parameters.Add(new PluginActionParameter("R - " + actionSafeName, "R - " + displayName + " (dB)", "Spectral Analysis"));
 
                     // The loop runs from 1 to 7, so 8 is never produced.
-                    for (startIndex = 1; startIndex < 8; startIndex++)
+                    for (var number = 1; number < 8; number++)
                     {
-                        var fieldName = startIndex + " - " + actionSafeName;
-                        parameters.Add(new PluginActionParameter(fieldName, "R - " + startIndex + " - " + str + " (dB)", "Spectral Analysis"));
+                        var fieldName = number + " - " + actionSafeName;
+                        parameters.Add(new PluginActionParameter(fieldName, "R - " + number + " - " + displayName + " (dB)", "Spectral Analysis"));
                     }
                 }
                 this.spectrumParameters = parameters.ToArray();
@@ -83,7 +80,7 @@ namespace Zalbevan.AuditionPlugin
         private PluginActionParameter[] ParseParameters(String data)
         {
             var parameters = new List<PluginActionParameter>();
-            var rParameters = new List<String>() { "R - ", "0" };
+            var skippedIds = new List<String>() { "R - ", "0" };
             var block_field_lookup = new Dictionary<String, String[]>();
 
             using (var stream = base.Assembly.GetStream("CommandName.csv"))
@@ -113,27 +110,27 @@ namespace Zalbevan.AuditionPlugin
                 }
 
                 // Ids equal to "R - " or "0" are skipped.
-                if (!rParameters.Contains(parts[1]))
+                if (!skippedIds.Contains(parts[1]))
                 {
-                    var args = parts[1];
-                    var tag = args.IndexOf('.');
+                    var id = parts[1];
+                    var dot = id.IndexOf('.');
                     // A dot at index 0 does not count as a separator, so the whole id is kept as
                     // the name.
-                    var name = tag > 0 ? args.Substring(tag + 1).SplitWords() : args;
-                    var @base = tag > 0 ? args.Substring(0, tag).SplitWords() : "Unspecified";
-                    var key = String.Concat(@base, name).ToLower();
+                    var name = dot > 0 ? id.Substring(dot + 1).SplitWords() : id;
+                    var group = dot > 0 ? id.Substring(0, dot).SplitWords() : "Unspecified";
+                    var key = String.Concat(group, name).ToLower();
 
                     if (block_field_lookup.ContainsKey(key))
                     {
                         var values = block_field_lookup[key];
                         // Column 1 of the resource row overrides the group name, and column 2
                         // appends a subgroup after the separator.
-                        if (!values[1].IsNullOrEmpty()) { @base = values[1]; }
-                        if (!values[2].IsNullOrEmpty()) { @base = $"{@base}{CommonStrings.SubgroupSeparator}{values[2]}"; }
+                        if (!values[1].IsNullOrEmpty()) { group = values[1]; }
+                        if (!values[2].IsNullOrEmpty()) { group = $"{group}{CommonStrings.SubgroupSeparator}{values[2]}"; }
                     }
 
                     // Commas in the name are changed to semicolons before localization.
-                    parameters.Add(new PluginActionParameter(args, base.Localization.GetString(name.Replace(',', ';')), base.Localization.GetString(@base)));
+                    parameters.Add(new PluginActionParameter(id, base.Localization.GetString(name.Replace(',', ';')), base.Localization.GetString(group)));
                 }
             }
             Tracer.Trace($"{parameters.Count} Adobe Audition C S parameters.");

@@ -106,14 +106,14 @@ namespace Zalbevan.AuditionPlugin
                 // level, pan, aux send and a tick count, followed by exactly that many tick
                 // values. A row with 3 ticks must therefore have 11 fields, or it is skipped with
                 // a warning.
-                if (trackResponse.Length < 8 || !int.TryParse(trackResponse[0], out var tempIndex) || !int.TryParse(trackResponse[1], out var tempId) || !trackResponse[4].TryParseDouble(out var tempFaderLevel) || !int.TryParse(trackResponse[5], out var tempPan) || !int.TryParse(trackResponse[6], out var tempAuxSend) || !int.TryParse(trackResponse[7], out var faderTicksCount) || trackResponse.Length != 8 + faderTicksCount)
+                if (trackResponse.Length < 8 || !int.TryParse(trackResponse[0], out var index) || !int.TryParse(trackResponse[1], out var id) || !trackResponse[4].TryParseDouble(out var faderLevel) || !int.TryParse(trackResponse[5], out var pan) || !int.TryParse(trackResponse[6], out var auxSend) || !int.TryParse(trackResponse[7], out var faderTicksCount) || trackResponse.Length != 8 + faderTicksCount)
                 {
                     WarnCouldNotParse();
                     continue;
                 }
                 // Only indices below 7 are stored, so index 7 and above are dropped without a
                 // warning. A negative index also passes this check.
-                if (tempIndex < 7)
+                if (index < 7)
                 {
                     var flagsResponse = trackResponse[3].SplitCsv(AuditionApi.FlagListDelimiter);
                     if (flagsResponse.Length != _channelFlagCount)
@@ -134,20 +134,20 @@ namespace Zalbevan.AuditionPlugin
                     {
                         // A tick that fails to parse is logged and left at 0.0, and the row is
                         // still stored.
-                        if (trackResponse[8 + i].TryParseDouble(out var tempValue))
+                        if (trackResponse[8 + i].TryParseDouble(out var tick))
                         {
-                            faderDBArray[i] = tempValue;
+                            faderDBArray[i] = tick;
                         }
                         else
                         {
                             WarnCouldNotParse();
                         }
                     }
-                    var track = new MixerChannel(tempId, trackResponse[2], stateArray, tempFaderLevel, tempPan, tempAuxSend, faderDBArray);
+                    var track = new MixerChannel(id, trackResponse[2], stateArray, faderLevel, pan, auxSend, faderDBArray);
                     // An index of -1 goes into the last slot, 7. Any other negative index would
                     // fail the array store.
-                    var index = tempIndex == -1 ? 7 : tempIndex;
-                    _tracks[index] = track;
+                    var slot = index == -1 ? 7 : index;
+                    _tracks[slot] = track;
                 }
 
                 // This is a local function, so it reports the row text currently being parsed.
@@ -283,11 +283,10 @@ namespace Zalbevan.AuditionPlugin
                 // "track;flagIndex", the form ToggleChannelState splits.
                 for (var i = 0; i < functionNames.Length; i++)
                 {
-                    string functionActionName;
-                    string functionDisplayName;
-                    int j;
+                    var functionActionName = functionNames[i];
+                    var functionDisplayName = subgroupNames[i];
                     // Tracks 1..7 use each function's own subgroup name.
-                    for (j = 1, functionActionName = functionNames[i], functionDisplayName = subgroupNames[i]; j <= 7; j++)
+                    for (var j = 1; j <= 7; j++)
                     {
                         listPluginActionParameter.Add(new PluginActionParameter($"{j};{i}", localization.GetString($"{LocalizableStrings.ActionName_FnChannelObjectPart1}{j}{LocalizableStrings.ActionName_FnChannelObjectPart2}{functionActionName}{LocalizableStrings.ActionName_FnChannelObjectPart3}"), $"{localization.GetString(actionSubgroupName)}{CommonStrings.SubgroupSeparator}{localization.GetString(functionDisplayName)}"));
                     }
@@ -306,11 +305,11 @@ namespace Zalbevan.AuditionPlugin
         /// </summary>
         public void ToggleChannelState(string parameter)
         {
-            var temp = parameter.SplitCsv(AuditionApi.ListSemicolonDelimiter);
+            var parts = parameter.SplitCsv(AuditionApi.ListSemicolonDelimiter);
 
             // The second field is a flag position from 0 to 5, matching the order
             // IsMuted..IsMonitored read from Flags.
-            if (temp.Length != 2 || !TryGetTrack(temp[0], out var track) || !int.TryParse(temp[1], out var stateIndex) || stateIndex < 0 || stateIndex >= _channelFlagCount)
+            if (parts.Length != 2 || !TryGetTrack(parts[0], out var track) || !int.TryParse(parts[1], out var stateIndex) || stateIndex < 0 || stateIndex >= _channelFlagCount)
             {
                 Tracer.Warning($"{AuditionApi.InvalidTrackParameterErrorMessage}{parameter}{AuditionApi.UpdateMixerChannelsMessage}");
                 return;
