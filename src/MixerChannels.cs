@@ -52,7 +52,7 @@ namespace Zalbevan.AuditionPlugin
 
             public double[] Levels { get => _levels; set => _levels = value; }
 
-            private readonly int[] _flags = new int[6];
+            private readonly int[] _flags = new int[_channelFlagCount];
 
             public MixerChannel(int id, string name, int[] flags, double faderLevel, int pan, int auxSend, double[] levels)
             {
