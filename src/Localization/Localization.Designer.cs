@@ -59,7 +59,7 @@ namespace Zalbevan.AuditionPlugin.Localization {
         /// <summary>
         ///   Looks up a localized string similar to Resets Channel Fader Value.
         /// </summary>
-        internal static string ToggleLabel {
+        internal static string ResetLabel {
             get {
                 return ResourceManager.GetString("ActionDescription_ResetChannelFaderValue", resourceCulture);
             }
@@ -68,7 +68,7 @@ namespace Zalbevan.AuditionPlugin.Localization {
         /// <summary>
         ///   Looks up a localized string similar to Toggles Middle Button Channel State.
         /// </summary>
-        internal static string ResetLabel {
+        internal static string ToggleLabel {
             get {
                 return ResourceManager.GetString("ActionDescription_ToggleChannelState", resourceCulture);
             }
